@@ -160,7 +160,7 @@ public class GameMasterController : MonoBehaviour
 	public void CommandQuit()
 	{
 		// 操作を受付ない状態にする
-		itsAudioVolumeSetting.SetOperationAvail (true);
+		itsAudioVolumeSetting.SetOperationAvail (false);
 		itsStartButton.SetInteractable (false);
 		itsHelpButton.SetInteractable (false);
 		itsQuitButton.SetInteractable (false);
