@@ -96,7 +96,7 @@ namespace UnityEngine
     // Kept as "key=value" lines in a file under the home folder, so a value outlives the program.
     public static class PlayerPrefs
     {
-        static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".playerprefs");
+        static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".playerprefs");
         static Dictionary<string, string> Load() => File.Exists(FilePath)
             ? File.ReadAllLines(FilePath).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
         public static int GetInt(string theKey, int theDefault) => Load().TryGetValue(theKey, out string v) && int.TryParse(v, out int n) ? n : theDefault;
