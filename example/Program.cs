@@ -37,7 +37,7 @@ public static class Program
         case "press" when theObject != null && w.Length == 2:
             Engine.Click(theObject);
             break;
-        case "slide" when theObject?.GetComponent<Slider>() != null && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x):
+        case "slide" when w.Length == 3 && theObject?.GetComponent<Slider>() != null && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x):
             Slider theSlider = theObject.GetComponent<Slider>();
             if (theSlider.interactable){
                 Engine.HoldMouse(true);
