@@ -9,8 +9,7 @@ namespace UnityEngine
 {
     public struct Vector2
     {
-        public float x, y;
-        public Vector2(float theX, float theY) { x = theX; y = theY; }
+        public Vector2(float theX, float theY) { }
         public static Vector2 zero => new Vector2(0, 0);
     }
 
@@ -39,8 +38,8 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
-        public Color(float theR, float theG, float theB, float theA) { r = theR; g = theG; b = theB; a = theA; }
+        public float a;
+        public Color(float theR, float theG, float theB, float theA) { a = theA; }
     }
 
     public struct Rect
@@ -71,7 +70,7 @@ namespace UnityEngine
         public Texture2D(int theWidth, int theHeight) { }
     }
 
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum SpriteMeshType { FullRect }
 
     public class Sprite : Object
     {
