@@ -37,8 +37,8 @@ public class ScoreManager : MonoBehaviour
 	{
 		// スコア記録を取得する
 		byte[] theUserData = itsUserDataManager.ReadBytes();
-		bool isRecordSaveAble = false;
-		bool isRecordSane = false;
+		bool isRecordLoaded = false;
+		bool isRecordDirty = false;
 		if (theUserData != null && theUserData.Length == 18)
 		{
 			// 14ビットの値を10件読み込む
@@ -46,9 +46,9 @@ public class ScoreManager : MonoBehaviour
 			{
 				itsRecord[i] = BitArreyUtil.GetInt (theUserData, i * 14, 14);
 			}
-			isRecordSaveAble = true;
+			isRecordLoaded = true;
 		}
-		if (isRecordSaveAble)
+		if (isRecordLoaded)
 		{
 			// 読み込んだ値を正規化する（順位が不正な記録は捨てる）
 			for (int i = 1; i < 10; i++)
@@ -56,7 +56,7 @@ public class ScoreManager : MonoBehaviour
 				if (0 < itsRecord[i] && itsRecord[i - 1] <= itsRecord[i])
 				{
 					itsRecord[i] = 0;
-					isRecordSane = true;
+					isRecordDirty = true;
 				}
 			}
 		}
@@ -67,9 +67,9 @@ public class ScoreManager : MonoBehaviour
 			{
 				itsRecord[i] = 0;
 			}
-			isRecordSane = true;
+			isRecordDirty = true;
 		}
-		if (isRecordSane)
+		if (isRecordDirty)
 		{
 			// 記録ファイルを保存する
 			SaveRecord();
