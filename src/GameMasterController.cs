@@ -24,7 +24,7 @@ public class GameMasterController : MonoBehaviour
 	public AudioVolumeSettingSd itsAudioVolumeSetting;
 
 	private MouseClickDispatcher itsMouseDispatcher;
-	private GameMasterController.enumGamePhase itsGamePhase;
+	private enumGamePhase itsGamePhase;
 
 	// 処理開始（起動直後）
 	private void Start()
@@ -36,7 +36,7 @@ public class GameMasterController : MonoBehaviour
 		itsMouseDispatcher = GetComponent<MouseClickDispatcher>();
 
     	// ゲーム進行状態を管理する
-    	itsGamePhase = GameMasterController.enumGamePhase.OPENING;
+    	itsGamePhase = enumGamePhase.OPENING;
 
 		// ゲーム開始シーケンスを開始する
 		StartCoroutine ("OpeningSequence");
@@ -46,7 +46,7 @@ public class GameMasterController : MonoBehaviour
 	private void Update()
 	{
 		// キーボード入力を受付る
-		if (itsGamePhase == GameMasterController.enumGamePhase.RUN)
+		if (itsGamePhase == enumGamePhase.RUN)
 		{
 			// 終了指示
 			if (Input.GetButtonDown ("Cancel"))
@@ -57,7 +57,7 @@ public class GameMasterController : MonoBehaviour
 				}
 			}
 		}
-		else if (itsGamePhase == GameMasterController.enumGamePhase.STANDBY)
+		else if (itsGamePhase == enumGamePhase.STANDBY)
 		{
 			if (Input.GetButtonDown ("Submit"))
 			{
@@ -89,7 +89,7 @@ public class GameMasterController : MonoBehaviour
 		itsHelpButton.SetInteractable (true);
 
 		// ゲーム進行状態を更新する
-		itsGamePhase = GameMasterController.enumGamePhase.RUN;
+		itsGamePhase = enumGamePhase.RUN;
 
 		// ブロック押し出しゲームを開始する
 		itsGameField.StartGame();
@@ -98,13 +98,13 @@ public class GameMasterController : MonoBehaviour
 	// スタート指示
 	public void CommandStart()
 	{
-		if (itsGamePhase == GameMasterController.enumGamePhase.STANDBY)
+		if (itsGamePhase == enumGamePhase.STANDBY)
 		{
 			// スタートボタン操作を受付ない状態にする
 			itsStartButton.SetInteractable (false);
 
 			// ゲーム進行状態を更新する
-	    	itsGamePhase = GameMasterController.enumGamePhase.RUN;
+	    	itsGamePhase = enumGamePhase.RUN;
 
 			// ゲーム開始シーケンスを開始する
 			StartCoroutine ("GameStartSequence");
@@ -167,16 +167,16 @@ public class GameMasterController : MonoBehaviour
 		itsMouseDispatcher.SetActive (false);
 
     	// ゲーム進行状態を更新する
-    	if (itsGamePhase == GameMasterController.enumGamePhase.RUN)
+    	if (itsGamePhase == enumGamePhase.RUN)
     	{
-	    	itsGamePhase = GameMasterController.enumGamePhase.ENDING1;
+	    	itsGamePhase = enumGamePhase.ENDING1;
 
 	    	// ブロック押し出しゲームを中断させる
 	    	itsGameField.AbortGame();
 	    }
 	    else
 	    {
-	    	itsGamePhase = GameMasterController.enumGamePhase.ENDING2;
+	    	itsGamePhase = enumGamePhase.ENDING2;
 	    }
 
 		// ゲーム終了シーケンスを開始する
@@ -187,7 +187,7 @@ public class GameMasterController : MonoBehaviour
 	private IEnumerator EndingSequence()
 	{
 		// ブロック押し出しゲームの終了を待機する
-		yield return new WaitWhile (() => (itsGamePhase == GameMasterController.enumGamePhase.ENDING1));
+		yield return new WaitWhile (() => (itsGamePhase == enumGamePhase.ENDING1));
 
 		// ちょっと待つ
 		yield return new WaitForSeconds (0.1f);
@@ -199,7 +199,7 @@ public class GameMasterController : MonoBehaviour
 		yield return new WaitForSeconds (0.1f);
 
 		// ゲーム進行状態を更新する
-    	itsGamePhase = GameMasterController.enumGamePhase.QUIT;
+    	itsGamePhase = enumGamePhase.QUIT;
 
 		// 終了する
 		if (Application.isEditor)
@@ -215,10 +215,10 @@ public class GameMasterController : MonoBehaviour
 	// 行き止まりになった時に通知される
 	public void GameDeadEnd()
 	{
-		if (itsGamePhase == GameMasterController.enumGamePhase.ENDING1)
+		if (itsGamePhase == enumGamePhase.ENDING1)
 		{
 			// ゲーム進行状態を更新する
-			itsGamePhase = GameMasterController.enumGamePhase.ENDING2;
+			itsGamePhase = enumGamePhase.ENDING2;
 			return;
 		}
 
@@ -229,6 +229,6 @@ public class GameMasterController : MonoBehaviour
 		itsStartButton.SetInteractable (true);
 
 		// ゲーム進行状態を更新する
-	   	itsGamePhase = GameMasterController.enumGamePhase.STANDBY;
+	   	itsGamePhase = enumGamePhase.STANDBY;
 	}
 }
