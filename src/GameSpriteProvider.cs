@@ -36,12 +36,12 @@ public class GameSpriteProvider : MonoBehaviour
 		for (int i = 0; i < 8; i++)
 		{
 			// ブロック
-			aRect = new Rect ((float)(i * 24 + 2), 234.0f, 20.0f, 20.0f);
+			aRect = new Rect (i * 24 + 2, 234.0f, 20.0f, 20.0f);
 			Vector2 aPivot = new Vector2 (0.5f, 0.5f);
 			itsBlocks[i] = Sprite.Create (itsBaseTexture, aRect, aPivot, 80.0f, 0, SpriteMeshType.FullRect, aBorder);
 
 			// 枠付ブロック
-			aRect = new Rect ((float)(i * 24 + 2), 210.0f, 20.0f, 20.0f);
+			aRect = new Rect (i * 24 + 2, 210.0f, 20.0f, 20.0f);
 			itsBlocks[i + 8] = Sprite.Create (itsBaseTexture, aRect, aPivot, 80.0f, 0, SpriteMeshType.FullRect, aBorder);
 		}
 
