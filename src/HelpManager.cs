@@ -166,7 +166,7 @@ public class HelpManager : MonoBehaviour
 			// 指定ページのトグルを解除できない状態に変更する
 			itsPageButton[itsCurrentPage].SetInteractable (false);
 
-			itsMarkTarget = (float)itsCurrentPage * 60.0f - 90.0f;
+			itsMarkTarget = itsCurrentPage * 60.0f - 90.0f;
 		}
 	}
 
