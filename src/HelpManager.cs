@@ -189,9 +189,7 @@ public class HelpManager : MonoBehaviour
 		// ページ選択ボタンを操作不可にする
 		for (int i = 0; i < 4; i++)
 		{
-			{
-				itsPageButton[i].SetInteractable (false);
-			}
+			itsPageButton[i].SetInteractable (false);
 		}
 
 		// 閉じるボタンを操作不可にする
