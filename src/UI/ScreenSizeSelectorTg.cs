@@ -67,21 +67,21 @@ public class ScreenSizeSelectorTg : MonoBehaviour
     }
     void SetToggles()
     {
-        int theWidth;
+        int theEntry;
         Vector2Int theScreenSize = ScreenManager.GetCurrentSize();
         isFullScreen = ScreenManager.RefFullScreen();
         if (isFullScreen){
-            theWidth = itsEntryCount - 2;
+            theEntry = itsEntryCount - 2;
         }else{
-            theWidth = itsEntryCount - 1;
+            theEntry = itsEntryCount - 1;
             for (int loop = 0; loop < itsEntryCount - 2; loop ++){
                 if (itsWindowSizeTable[loop] == theScreenSize){
-                    theWidth = loop;
+                    theEntry = loop;
                     break;
                 }
             }
         }
-        itsCurrentEntry = theWidth;
+        itsCurrentEntry = theEntry;
         for (int loop = 0; loop < itsEntryCount - 1; loop ++){
             itsToggleStatus[loop] = loop == itsCurrentEntry;
             SetStatus(loop, itsToggleStatus[loop]);
