@@ -13,9 +13,9 @@ public class UserDataManager : MonoBehaviour
     void Awake()
     {
         string theFolderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-        bool   theFlag = (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor);
+        bool   isMacOS = (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor);
         string thePath, theName;
-        if (theFlag){
+        if (isMacOS){
             string theFolderName = Path.Combine(theFolderPath, "Documents");
             thePath = (Directory.Exists(theFolderName)) ? theFolderName : theFolderPath;
         }else{
@@ -32,7 +32,7 @@ public class UserDataManager : MonoBehaviour
         if (itsFolderPath != ""){
             itsFilePath = Path.Combine(itsFolderPath, itsFileName);
             itsFileAvailFlag = true;
-            if (theFlag){
+            if (isMacOS){
                 if (!File.Exists(itsFilePath)){
                     print("FileNotExists");
                     theName = Path.Combine(Path.Combine(Path.Combine(theFolderPath , "fenrilix"), itsFolderName), itsFileName);
