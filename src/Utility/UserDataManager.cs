@@ -59,7 +59,7 @@ public class UserDataManager : MonoBehaviour
         string theString = "";
         if (itsFileAvailFlag){
             try {
-                theString = System.IO.File.ReadAllText(itsFilePath);
+                theString = File.ReadAllText(itsFilePath);
             }catch(System.Exception){}
         }
         return theString;
@@ -77,7 +77,7 @@ public class UserDataManager : MonoBehaviour
         byte[] theBytes = null;
         if (itsFileAvailFlag){
             try {
-                theBytes = System.IO.File.ReadAllBytes(itsFilePath);
+                theBytes = File.ReadAllBytes(itsFilePath);
             }catch(System.Exception){}
         }
         return theBytes;
